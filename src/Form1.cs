@@ -16,7 +16,178 @@ namespace dravalio.schoolmaster.scm_design
         /// The same password zips and unzips design files, so changing it makes existing .smh files
         /// unreadable by this build.
         /// </summary>
-        const string DESIGN_ZIP_PASSWORD = "ZIP_PASSWORD_PLACEHOLDER";
+        internal const string DESIGN_ZIP_PASSWORD = "ZIP_PASSWORD_PLACEHOLDER";
+
+        string file_name = "";
+        string bg_image;
+        string[] dimage_arr = new string[8];
+        string sample_jj = "";
+        string bg_ww = "";
+        int print_jj;
+        int print_gaesu;
+        bool save_ww;
+        bool iclick;
+        bool stok = true;
+        // Picture sizes in units (one unit is 10 pixels), kept in step with num_w and num_h.
+        int[] mww = new int[8];
+        int[] mhh = new int[8];
+        PictureBox[] pb_arr = new PictureBox[8];
+        NumericUpDown[] num_w = new NumericUpDown[8];
+        NumericUpDown[] num_h = new NumericUpDown[8];
+
+        public Form1()
+        {
+            InitializeComponent();
+
+            // Eight picture slots, each with turn and delete buttons (Tag holds the slot index as
+            // text) and its width and height boxes.
+            for (int i = 0; i < 8; i++)
+            {
+                int x = 580 + (i % 2) * 155, y = 210 + (i / 2) * 116;
+                pb_arr[i] = new PictureBox { Location = new Point(x, y), Size = new Size(80, 80), BorderStyle = BorderStyle.FixedSingle,
+                    BackgroundImageLayout = ImageLayout.Center, Anchor = AnchorStyles.Top | AnchorStyles.Right };
+                this.Controls.Add(pb_arr[i]);
+                add_button("돌리기", x + 84, y, 56, button_h0_Click).Tag = i.ToString();
+                add_button("삭제", x + 84, y + 30, 56, button_d0_Click).Tag = i.ToString();
+                num_w[i] = add_number(x, y + 84);
+                num_h[i] = add_number(x + 60, y + 84);
+            }
+        }
+
+        private void Form1_Load(object sender, EventArgs e)
+        {
+            new_work();
+        }
+
+        private void num_ValueChanged(object sender, EventArgs e)
+        {
+            if (!stok) return;
+
+            for (int i = 0; i < 8; i++)
+            {
+                mww[i] = (int)num_w[i].Value;
+                mhh[i] = (int)num_h[i].Value;
+            }
+            iclick = true;
+        }
+
+        // Slot files live in design/img, outside the top of design, which load_selectfile scans.
+        string get_dimage_filename(string key, string n)
+        {
+            return "design/img/" + n + key;
+        }
+
+        int get_image_size_default()
+        {
+            return 10;
+        }
+
+        /// <summary>
+        /// Writes to a copy of from scaled with its aspect ratio to fit the picture box it is shown in
+        /// (the background box for key "g", else the slot's), less margin pixels on each side.
+        /// </summary>
+        void resize_image(string from, string to, int margin)
+        {
+            char key = Path.GetFileName(from)[1];
+            Size box = (key == 'g' ? pictureBox_back : pb_arr[key - '0']).ClientSize;
+            using (Image im = Image.FromFile(from))
+            {
+                double r = Math.Min((box.Width - 2.0 * margin) / im.Width, (box.Height - 2.0 * margin) / im.Height);
+                using (Bitmap bb = new Bitmap(Math.Max(1, (int)(im.Width * r)), Math.Max(1, (int)(im.Height * r))))
+                {
+                    using (Graphics g = Graphics.FromImage(bb))
+                        g.DrawImage(im, 0, 0, bb.Width, bb.Height);
+                    bb.Save(to, System.Drawing.Imaging.ImageFormat.Png);
+                }
+            }
+        }
+
+        void picturebox_dispose(PictureBox pb)
+        {
+            Image im = pb.BackgroundImage;
+            pb.BackgroundImage = null;
+            if (im != null)
+                im.Dispose();
+        }
+
+        void save_ini()
+        {
+            string f = "design/design.ini";
+            inicls.IniControl.setIni(f, "design", "ga", numericUpDown_ga.Value.ToString());
+            inicls.IniControl.setIni(f, "design", "se", numericUpDown_se.Value.ToString());
+            for (int i = 0; i < 8; i++)
+            {
+                inicls.IniControl.setIni(f, "design", "w" + i, num_w[i].Value.ToString());
+                inicls.IniControl.setIni(f, "design", "h" + i, num_h[i].Value.ToString());
+            }
+        }
+
+        void load_file_nae()
+        {
+            string f = "design/design.ini";
+            stok = false;
+            numericUpDown_ga.Value = int.Parse(inicls.IniControl.getIni(f, "design", "ga"));
+            numericUpDown_se.Value = int.Parse(inicls.IniControl.getIni(f, "design", "se"));
+            for (int i = 0; i < 8; i++)
+            {
+                num_w[i].Value = mww[i] = int.Parse(inicls.IniControl.getIni(f, "design", "w" + i));
+                num_h[i].Value = mhh[i] = int.Parse(inicls.IniControl.getIni(f, "design", "h" + i));
+            }
+            stok = true;
+
+            axHwpCtrl1.Open("design/sdesign");
+
+            for (int i = 0; i < 8; i++)
+            {
+                picturebox_dispose(pb_arr[i]);
+                pb_arr[i].BackgroundImage = Image.FromFile(dimage_arr[i] + "m");
+            }
+            picturebox_dispose(pictureBox_back);
+            pictureBox_back.BackgroundImage = Image.FromFile(bg_image + "m");
+        }
+
+        /// <summary>
+        /// Puts the background and the slot pictures into their fields ig and i0..i7; an empty ("n")
+        /// slot leaves its field empty. While save_ww is set the full slot files are placed, else
+        /// their "m" copies.
+        /// </summary>
+        void print_image()
+        {
+            put_picture("ig", bg_ww != "" ? bg_ww : bg_image, get_pixcel_size((int)numericUpDown_ga.Value), get_pixcel_size((int)numericUpDown_se.Value));
+            for (int i = 0; i < 8; i++)
+            {
+                string fi = "";
+                if (Path.GetFileName(dimage_arr[i])[0] != 'n')
+                    fi = save_ww ? dimage_arr[i] : dimage_arr[i] + "m";
+                put_picture("i" + i, fi, get_pixcel_size(mww[i]), get_pixcel_size(mhh[i]));
+            }
+        }
+
+        void put_picture(string field, string fi, int w, int h)
+        {
+            axHwpCtrl1.PutFieldText(field, "");
+            if (fi != "" && axHwpCtrl1.MoveToField(field))
+                axHwpCtrl1.InsertPicture(fi, w, h);
+        }
+
+        /// <summary>Downloads folder/file into webdown; the local path, or "" after a message.</summary>
+        string down_web_file(string file, string folder)
+        {
+            if (!Class1.IsConnectedToInternet())
+            {
+                show_popup_message("컴퓨터가 인터넷에 연결되어 있지 않아서 견본을 내려받지 못했습니다.", image_selection.IDI_ERROR);
+                return "";
+            }
+
+            web_hamsu.Form1 w = new web_hamsu.Form1(1);
+            bool bok = w.down_file_fromdata(folder + "/", "webdown/", file, file, false, DESIGN_ZIP_PASSWORD, "견본을 내려받고 있습니다.");
+            w.Dispose();
+            if (bok)
+                return "webdown/" + file;
+
+            show_popup_message("견본을 내려받는 데 실패했습니다.", image_selection.IDI_ERROR);
+            return "";
+        }
 
         #region .. save files ..
         bool save_file()
@@ -112,7 +283,7 @@ namespace dravalio.schoolmaster.scm_design
 
         private string do_zip_design_file()
         {
-            string tem_file = "bind\\design_file";
+            string tem_file = "bind/design_file";
             // Any earlier temporary zip is removed so the new archive does not start from stale
             // content.
             if (File.Exists(tem_file))
@@ -121,8 +292,8 @@ namespace dravalio.schoolmaster.scm_design
             // 11 is only the starting capacity. The list holds the ini, sdesign, the background
             // image and every dimage_arr entry, and grows if there are more.
             List<string> ff = new List<string>(11);
-            ff.Add(@"design\design.ini");
-            ff.Add(@"design\sdesign");
+            ff.Add(@"design/design.ini");
+            ff.Add(@"design/sdesign");
             ff.Add(this.bg_image);
             foreach (string p in this.dimage_arr)
                 ff.Add(p);
@@ -175,7 +346,7 @@ namespace dravalio.schoolmaster.scm_design
             
             // A new design starts from the bundled template, with no save target, so the first
             // save asks for a path.
-            string page_nfile = @"design\ww\gg.smh";
+            string page_nfile = @"design/ww/gg.smh";
 
             load_selectfile(page_nfile, "");
         }
@@ -197,11 +368,11 @@ namespace dravalio.schoolmaster.scm_design
                 return;
 
             // The sample prefix is stripped and the next character picks the samp2 subfolder. For
-            // example, design\samp\s3\x.smh gives "3" and design\samp2\s3\x.smh. An empty
+            // example, design/samp/s3/x.smh gives "3" and design/samp2/s3/x.smh. An empty
             // remainder throws.
-            string sss = ss.Replace(@"design\samp\s", "")[0].ToString();
+            string sss = ss.Replace(@"design/samp/s", "")[0].ToString();
 
-            string ssss = @"design\samp2\s" + sss + @"\" + Path.GetFileNameWithoutExtension(ss) + ".smh";
+            string ssss = @"design/samp2/s" + sss + @"/" + Path.GetFileNameWithoutExtension(ss) + ".smh";
 
             // The file is downloaded only when it is not already cached under samp2. An empty
             // download result aborts without loading anything.
@@ -225,7 +396,7 @@ namespace dravalio.schoolmaster.scm_design
             string ss = "";
 
             pop_sampleForm pp = new pop_sampleForm();
-            pp.Ee_dir = @"design\samp";
+            pp.Ee_dir = @"design/samp";
             if (pp.ShowDialog() == DialogResult.OK)
             {
                 ss = pp.Ee_nn;
@@ -255,7 +426,7 @@ namespace dravalio.schoolmaster.scm_design
         {   if(fromfile == "") return false;
             bool tok = false;
 
-            string d2 = @".\design";
+            string d2 = @"./design";
             string hh = DESIGN_ZIP_PASSWORD;
             // The control is cleared before unzipping, so a failed unzip leaves an empty document
             // rather than the previous one.
@@ -390,7 +561,7 @@ namespace dravalio.schoolmaster.scm_design
                 return;
             }
             
-            string file = ".\\"+"setm.ini";
+            string file = "./"+"setm.ini";
             string pp_;
             
             // A value of "error" from the ini lookup is treated as no help page being configured.
@@ -498,7 +669,7 @@ namespace dravalio.schoolmaster.scm_design
             DateTime aa = DateTime.Now;
             // The name is built from month down to millisecond to keep successive exports apart.
             // The year is not part of it.
-            string toname = @"bind\" + aa.Month.ToString() + "-" + aa.Day.ToString() + "-" + aa.Hour.ToString() + "-"
+            string toname = @"bind/" + aa.Month.ToString() + "-" + aa.Day.ToString() + "-" + aa.Hour.ToString() + "-"
                 + aa.Minute.ToString() + "-" + aa.Second.ToString() + "-" + aa.Millisecond.ToString() + "-dml";
 
             axHwpCtrl1.SaveAs(toname, "HWPML2X", "lock:FALSE");
@@ -623,7 +794,7 @@ namespace dravalio.schoolmaster.scm_design
             string fi = get_dimage_filename("g", "i");
             string fi2 = fi + "bgww";
 
-            File.Copy(@"design\ww\dg.png", fi2, true);
+            File.Copy(@"design/ww/dg.png", fi2, true);
             // The bitmap takes its size from dg.png and has every pixel set to the chosen colour.
             Bitmap bb = new Bitmap(fi2);
             for (int i = 0; i < bb.Width; i++)
@@ -673,7 +844,7 @@ namespace dravalio.schoolmaster.scm_design
             f.Dispose();
 
             //이미지 원래대로 되돌림
-            string pp = @"design\ww\no.gif";
+            string pp = @"design/ww/no.gif";
             
             // The "n" key marks the slot empty again and fills it with no.gif.
             bg_image = get_dimage_filename("g", "n");
@@ -720,7 +891,7 @@ namespace dravalio.schoolmaster.scm_design
             f.Dispose();
 
             //이미지 원래대로 되돌림
-            string pp = @"design\ww\no.gif";
+            string pp = @"design/ww/no.gif";
             
             dimage_arr[i] = get_dimage_filename(i.ToString(), "n");
             File.Copy(pp, dimage_arr[i], true);

@@ -124,21 +124,21 @@ namespace dravalio.schoolmaster.scm_design
                 return "";
             }
             string nn = "";
-            string key = "DOWNLOAD_KEY_PLACEHOLDER";
+            string key = Form1.DESIGN_ZIP_PASSWORD;
             DateTime now = DateTime.Now;
             // Unique-per-moment local name, e.g. "down9_15_14_30_5_120". Two calls within the same
             // millisecond would share it.
             string nk = "down" + now.Month.ToString() + "_" + now.Day.ToString() + "_" + now.Hour.ToString() + "_" + now.Minute.ToString() + "_" + now.Second.ToString() + "_" + now.Millisecond.ToString();
             web_hamsu.Form1 form = new web_hamsu.Form1(1);
-            if (form.down_file_fromdata(this.web_fold, "webdown\\", webfile, nk, repless, key, "자료를 내려받고 있습니다."))
+            if (form.down_file_fromdata(this.web_fold, "webdown/", webfile, nk, repless, key, "자료를 내려받고 있습니다."))
             {
-                // In preview mode the copy is taken from the fixed path webdown\sdesign rather
-                // than the timestamped name. Either way, the result lands in bind\ under the
+                // In preview mode the copy is taken from the fixed path webdown/sdesign rather
+                // than the timestamped name. Either way, the result lands in bind/ under the
                 // timestamped name.
-                string sourceFileName = repless ? "webdown\\sdesign" : ("webdown\\" + nk);
+                string sourceFileName = repless ? "webdown/sdesign" : ("webdown/" + nk);
 
-                File.Copy(sourceFileName, @"bind\" + nk, true);
-                nn = @"bind\" + nk;
+                File.Copy(sourceFileName, @"bind/" + nk, true);
+                nn = @"bind/" + nk;
             }
             else
             {
@@ -318,16 +318,16 @@ namespace dravalio.schoolmaster.scm_design
             // Appends two characters of ayear starting at index 2, so "2018" gives "hangyung/18/".
             // ayear needs at least four characters. This method must run exactly once, before any
             // web call, because each call appends again.
-            this.web_fold = this.web_fold + inicls.IniControl.getIni(@".\inis.ini", "ayear", "ayear").Substring(2, 2) + "/";
-            string[] strArray = inicls.IniControl.getIni(@".\usd.ini", "login", "user").Split(new char[] { '_' });
-            string str = inicls.IniControl.getIni(@".\usd.ini", "login", "ayear");
-            string str2 = inicls.IniControl.getIni(@".\usd.ini", "login", "aban");
-            string str3 = inicls.IniControl.getIni(@".\usd.ini", "login", "ahak");
-            string str4 = inicls.IniControl.getIni(@".\usd.ini", "login", "jiyuk");
+            this.web_fold = this.web_fold + inicls.IniControl.getIni(@"./inis.ini", "ayear", "ayear").Substring(2, 2) + "/";
+            string[] strArray = inicls.IniControl.getIni(@"./usd.ini", "login", "user").Split(new char[] { '_' });
+            string str = inicls.IniControl.getIni(@"./usd.ini", "login", "ayear");
+            string str2 = inicls.IniControl.getIni(@"./usd.ini", "login", "aban");
+            string str3 = inicls.IniControl.getIni(@"./usd.ini", "login", "ahak");
+            string str4 = inicls.IniControl.getIni(@"./usd.ini", "login", "jiyuk");
             // "개인" is replaced by the jiyuk2 value, so the ownership key uses jiyuk2 instead.
             if (str4 == "개인")
             {
-                str4 = inicls.IniControl.getIni(@".\usd.ini", "login", "jiyuk2");
+                str4 = inicls.IniControl.getIni(@"./usd.ini", "login", "jiyuk2");
             }
             this.jyuk_hak = str4 + "_" + str3;
             this.hakyun = str;
@@ -402,10 +402,11 @@ namespace dravalio.schoolmaster.scm_design
             List<string> list = form.load_filename_from_data(this.web_fold);
             form.Dispose();
 
-            // A listing of exactly one "ロ" entry means the folder has no files, so only the grid
-            // is cleared.
+            // A listing of exactly one "ロ" entry means the folder has no files, so the cached
+            // entries and the grid are cleared.
             if ((list.Count == 1) && (list[0] == "ロ"))
             {
+                this.web_nae.Clear();
                 this.dataGridView1.Rows.Clear();
             }
             else
@@ -433,8 +434,8 @@ namespace dravalio.schoolmaster.scm_design
         private void pre_view_nae(string webfile)
         {
             DateTime now = DateTime.Now;
-            string str2 = "bind\\pre" + now.Month.ToString() + "_" + now.Day.ToString() + "_" + now.Hour.ToString() + "_" + now.Minute.ToString() + "_" + now.Second.ToString() + "_" + now.Millisecond.ToString();
-            // Preview works on its own copy, so the downloaded file in bind\ is left untouched.
+            string str2 = "bind/pre" + now.Month.ToString() + "_" + now.Day.ToString() + "_" + now.Hour.ToString() + "_" + now.Minute.ToString() + "_" + now.Second.ToString() + "_" + now.Millisecond.ToString();
+            // Preview works on its own copy, so the downloaded file in bind/ is left untouched.
             File.Copy(webfile, str2, true);
             preview_Form form = new preview_Form();
             form.Ee_nn = str2;
@@ -454,10 +455,10 @@ namespace dravalio.schoolmaster.scm_design
 
         private void set_image()
         {
-            this.미리보기ToolStripMenuItem.Image = Image.FromFile(@"imag\ActualSizeHS");
-            this.내려받기ToolStripMenuItem.Image = Image.FromFile(@"imag\blue13_down");
-            this.삭제ToolStripMenuItem.Image = Image.FromFile(@"imag\Remove");
-            this.button1.Image = Image.FromFile(@"imag\blue13_up");
+            this.미리보기ToolStripMenuItem.Image = Image.FromFile(@"imag/ActualSizeHS");
+            this.내려받기ToolStripMenuItem.Image = Image.FromFile(@"imag/blue13_down");
+            this.삭제ToolStripMenuItem.Image = Image.FromFile(@"imag/Remove");
+            this.button1.Image = Image.FromFile(@"imag/blue13_up");
         }
 
         private void set_radio_color_all()
@@ -640,11 +641,11 @@ namespace dravalio.schoolmaster.scm_design
             try
             {
                 web_hamsu.Form1 webForm = new web_hamsu.Form1(1);
-                // The file is staged under webup\ with its remote name before the upload list is
+                // The file is staged under webup/ with its remote name before the upload list is
                 // built from that path.
-                File.Copy(localFile, "webup\\" + webFile, true);
+                File.Copy(localFile, "webup/" + webFile, true);
                 List<string> files = new List<string>();
-                files.Add("webup\\" + webFile);
+                files.Add("webup/" + webFile);
                 if (webForm.up_file_data(this.web_fold, files, "자료을 올리고 있습니다.", "자료를 성공적으로 올렸습니다."))
                 {
                     uploaded = true;
@@ -689,7 +690,7 @@ namespace dravalio.schoolmaster.scm_design
             finally
             {
                 // The open dialog can change the working directory. The relative paths used
-                // elsewhere (bind\, webdown\, webup\, imag\) depend on restoring it.
+                // elsewhere (bind/, webdown/, webup/, imag/) depend on restoring it.
                 Environment.CurrentDirectory = currentDirectory;
             }
             return fileName;
