@@ -568,7 +568,11 @@ namespace dravalio.schoolmaster.scm_design
             pp_ = inicls.IniControl.getIni(file, "homep", "hangyung");
             if (pp_ != "error")
             {
-                Process.Start(pp_);
+                // Mono on Linux opens no address by itself, so there it goes to xdg-open.
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                    Process.Start("xdg-open", pp_);
+                else
+                    Process.Start(pp_);
                 return;
             }
 
