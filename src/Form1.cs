@@ -234,12 +234,12 @@ namespace dravalio.schoolmaster.scm_design
         }
 
         /// <summary>
-        /// Returns true only when there were edits, the user chose Yes and the save succeeded. No,
-        /// Cancel and an unmodified document all give false.
+        /// Returns false when the user cancels, or chose Yes and the save did not happen, so the
+        /// caller keeps the edited document. No and an unmodified document give true.
         /// </summary>
         bool is_save()
         {
-            bool tok = false;
+            bool tok = true;
 
             if (axHwpCtrl1.IsModified == 1)
             {
@@ -254,6 +254,8 @@ namespace dravalio.schoolmaster.scm_design
                 {
                     tok = save_file();
                 }
+                else if (dr == DialogResult.Cancel)
+                    tok = false;
                 f.Dispose();
             }
 
@@ -339,7 +341,7 @@ namespace dravalio.schoolmaster.scm_design
 
         void new_work()
         {
-            is_save();
+            if (!is_save()) return;
 
             this.sample_jj = "";
             this.bg_ww = "";
@@ -361,7 +363,7 @@ namespace dravalio.schoolmaster.scm_design
         #region .. 교재 선택 ..
         private void button134_Click(object sender, EventArgs e)
         {
-            is_save();
+            if (!is_save()) return;
             
             string ss = get_samplefile();
             if (ss == "")
@@ -411,7 +413,7 @@ namespace dravalio.schoolmaster.scm_design
         #region .. 불러오기 ..
         private void button10_Click(object sender, EventArgs e)
         {
-            is_save();
+            if (!is_save()) return;
 
             string ss = select_file();
             if (ss == "")
@@ -534,7 +536,7 @@ namespace dravalio.schoolmaster.scm_design
         #region .. 도형 삽입 ..
         private void button13_Click(object sender, EventArgs e)
         {
-            is_save();
+            if (!is_save()) return;
 
             string wf = "";
 
@@ -543,6 +545,7 @@ namespace dravalio.schoolmaster.scm_design
             {
                 wf = p2.Ee_nn;
             }
+            p2.Dispose();
 
             if (wf != "")
             {
@@ -619,6 +622,7 @@ namespace dravalio.schoolmaster.scm_design
 
                 print_do(nn);
             }
+            pp.Dispose();
         }
 
         void print_do(List<string> nn)
@@ -666,6 +670,7 @@ namespace dravalio.schoolmaster.scm_design
                 p2.Ee_width = www;
             
                 p2.ShowDialog();
+                p2.Dispose();
         }
 
         string get_hml(bool musthml)
@@ -740,7 +745,7 @@ namespace dravalio.schoolmaster.scm_design
                     print_image();
                 }
             }
-
+            p.Dispose();
         }
 
         private void button_hb_Click(object sender, EventArgs e)
@@ -773,7 +778,7 @@ namespace dravalio.schoolmaster.scm_design
                     print_image();
                 }
             }
-
+            p.Dispose();
         }
 
         private void button8_Click(object sender, EventArgs e)
@@ -832,6 +837,7 @@ namespace dravalio.schoolmaster.scm_design
             f.kju_Parent_size = this.TopLevelControl.Size;
             f.kju_X_move = -10;
             DialogResult dr = f.ShowDialog();
+            f.Dispose();
 
             // Only No and Cancel stop here. Yes and any other result go on to reset the slot.
             if (dr == DialogResult.Yes)
@@ -845,7 +851,6 @@ namespace dravalio.schoolmaster.scm_design
             {
                 return;
             }
-            f.Dispose();
 
             //이미지 원래대로 되돌림
             string pp = @"design/ww/no.gif";
@@ -880,6 +885,7 @@ namespace dravalio.schoolmaster.scm_design
             f.kju_Parent_size = this.TopLevelControl.Size;
             f.kju_X_move = -10;
             DialogResult dr = f.ShowDialog();
+            f.Dispose();
 
             if (dr == DialogResult.Yes)
             {
@@ -892,7 +898,6 @@ namespace dravalio.schoolmaster.scm_design
             {
                 return;
             }
-            f.Dispose();
 
             //이미지 원래대로 되돌림
             string pp = @"design/ww/no.gif";

@@ -112,7 +112,10 @@ namespace dravalio.schoolmaster.scm_design
                 this.show_popup_message("컴퓨터가 인터넷에 연결되지 않았습니다.", kjuclass.Form1.image_selection.가);
                 return false;
             }
-            return new web_hamsu.Form1(1).del_file_data(this.web_fold, webfile);
+            web_hamsu.Form1 form = new web_hamsu.Form1(1);
+            bool ok = form.del_file_data(this.web_fold, webfile);
+            form.Dispose();
+            return ok;
         }
 
         private string down_file(string webfile, bool repless)
@@ -529,6 +532,7 @@ namespace dravalio.schoolmaster.scm_design
                 kju_X_move = -10
             };
             DialogResult result = form.ShowDialog();
+            form.Dispose();
             // No or Cancel stop here, so only Yes reaches the delete request.
             if (result != DialogResult.Yes)
             {
@@ -541,7 +545,6 @@ namespace dravalio.schoolmaster.scm_design
                     return;
                 }
             }
-            form.Dispose();
             if (this.del_file(fileName))
             {
                 // Reload after a delete so the grid and the duplicate check in upload_file stop
@@ -582,6 +585,7 @@ namespace dravalio.schoolmaster.scm_design
             {
                 title = nameForm.Ee_nn;
             }
+            nameForm.Dispose();
             if (title == "")
             {
                 return false;
@@ -623,6 +627,7 @@ namespace dravalio.schoolmaster.scm_design
                     kju_X_move = -10
                 };
                 DialogResult result = form.ShowDialog();
+                form.Dispose();
                 // No or Cancel abort the upload. Only Yes goes on.
                 if (result != DialogResult.Yes)
                 {
@@ -635,12 +640,11 @@ namespace dravalio.schoolmaster.scm_design
                         return false;
                     }
                 }
-                form.Dispose();
             }
             bool uploaded = false;
+            web_hamsu.Form1 webForm = new web_hamsu.Form1(1);
             try
             {
-                web_hamsu.Form1 webForm = new web_hamsu.Form1(1);
                 // The file is staged under webup/ with its remote name before the upload list is
                 // built from that path.
                 File.Copy(localFile, "webup/" + webFile, true);
@@ -655,11 +659,12 @@ namespace dravalio.schoolmaster.scm_design
                     uploaded = false;
                     this.show_popup_message("자료를 올리는 데 실패했습니다.\r\n인터넷연결을 확인하신 후에 다시시도해 보세요", kjuclass.Form1.image_selection.가);
                 }
-                webForm.Dispose();
             }
             catch
             {
+                this.show_popup_message("자료를 올리는 데 실패했습니다.", kjuclass.Form1.image_selection.가);
             }
+            webForm.Dispose();
             return uploaded;
         }
 

@@ -57,14 +57,15 @@ public class DesignTests
         {
             string path = Temp("mine.smh");
             Form1 f = Open(null);
-            foreach (DialogResult r in new[] { DialogResult.No, DialogResult.Cancel })
-            {
-                Ui.Doc(f).AppendText("edited");
-                Ui.Answer(Ui.Reply(r));
-                Click(f, "button9");
-                Assert.DoesNotContain("edited", Ui.Doc(f).Text);
-            }
-            Assert.Equal(2, Ui.Opened().Count);
+            Ui.Doc(f).AppendText("edited");
+            Ui.Answer(Ui.Reply(DialogResult.Cancel), Ui.Reply(DialogResult.Cancel));
+            Click(f, "button9");
+            Click(f, "button10");
+            Assert.Contains("edited", Ui.Doc(f).Text);
+            Ui.Answer(Ui.Reply(DialogResult.No));
+            Click(f, "button9");
+            Assert.DoesNotContain("edited", Ui.Doc(f).Text);
+            Assert.Equal(3, Ui.Opened().Count);
 
             Ui.Doc(f).AppendText("kept");
             Ui.Answer(Ui.Reply(DialogResult.Yes), Ui.PickFile(path));
