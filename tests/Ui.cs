@@ -26,7 +26,7 @@ static class Ui
     {
         Thread t = new Thread(() =>
         {
-            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            Environment.CurrentDirectory = Path.GetDirectoryName(typeof(Ui).Assembly.Location);
             answers.Clear(); seen.Clear(); opened.Clear(); error = null;
             Application.ThreadException += (s, e) => error = error ?? e.Exception;
             using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 })
