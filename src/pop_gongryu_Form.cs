@@ -126,29 +126,28 @@ namespace dravalio.schoolmaster.scm_design
                 // An empty string signals failure. Both callers test for "" before using the path.
                 return "";
             }
-            string nn = "";
-            string key = Form1.DESIGN_ZIP_PASSWORD;
+            string localFile = "";
             DateTime now = DateTime.Now;
             // Unique-per-moment local name, e.g. "down9_15_14_30_5_120". Two calls within the same
             // millisecond would share it.
-            string nk = "down" + now.Month.ToString() + "_" + now.Day.ToString() + "_" + now.Hour.ToString() + "_" + now.Minute.ToString() + "_" + now.Second.ToString() + "_" + now.Millisecond.ToString();
+            string localName = "down" + now.Month.ToString() + "_" + now.Day.ToString() + "_" + now.Hour.ToString() + "_" + now.Minute.ToString() + "_" + now.Second.ToString() + "_" + now.Millisecond.ToString();
             web_hamsu.Form1 form = new web_hamsu.Form1(1);
-            if (form.down_file_fromdata(this.web_fold, "webdown/", webfile, nk, repless, key, "자료를 내려받고 있습니다."))
+            if (form.down_file_fromdata(this.web_fold, "webdown/", webfile, localName, repless, Form1.DESIGN_ZIP_PASSWORD, "자료를 내려받고 있습니다."))
             {
                 // In preview mode the copy is taken from the fixed path webdown/sdesign rather
                 // than the timestamped name. Either way, the result lands in bind/ under the
                 // timestamped name.
-                string sourceFileName = repless ? "webdown/sdesign" : ("webdown/" + nk);
+                string sourceFileName = repless ? "webdown/sdesign" : ("webdown/" + localName);
 
-                File.Copy(sourceFileName, @"bind/" + nk, true);
-                nn = @"bind/" + nk;
+                File.Copy(sourceFileName, @"bind/" + localName, true);
+                localFile = @"bind/" + localName;
             }
             else
             {
                 this.show_popup_message("자료를 내려받는 데 실패했습니다.", kjuclass.Form1.image_selection.friends);
             }
             form.Dispose();
-            return nn;
+            return localFile;
         }
 
         private string fix_title(string nn)
@@ -158,18 +157,18 @@ namespace dravalio.schoolmaster.scm_design
             return nn.Substring(1).Replace("の", " ");
         }
 
-        private void fix_jyuk_hak(List<string> nan)
+        private void fix_jyuk_hak(List<string> names)
         {
             this.web_nae.Clear();
-            foreach (string str in nan)
+            foreach (string name in names)
             {
-                string[] strArray = str.Split(new char[] { 'レ' });
+                string[] parts = name.Split(new char[] { 'レ' });
                 // Only entries with at least three 'レ' parts whose second part matches jyuk_hak
-                // are kept. This is why load_nae_dv can index strArray[1] and strArray[2] without
+                // are kept. This is why load_nae_dv can index parts[1] and parts[2] without
                 // checking the length again.
-                if ((strArray.Length >= 3) && (strArray[1] == this.jyuk_hak))
+                if ((parts.Length >= 3) && (parts[1] == this.jyuk_hak))
                 {
-                    this.web_nae.Add(str);
+                    this.web_nae.Add(name);
                 }
             }
         }
@@ -321,29 +320,28 @@ namespace dravalio.schoolmaster.scm_design
             // ayear needs at least four characters. This method must run exactly once, before any
             // web call, because each call appends again.
             this.web_fold = this.web_fold + inicls.IniControl.getIni(@"./inis.ini", "ayear", "ayear").Substring(2, 2) + "/";
-            string[] strArray = inicls.IniControl.getIni(@"./usd.ini", "login", "user").Split(new char[] { '_' });
-            string str = inicls.IniControl.getIni(@"./usd.ini", "login", "ayear");
-            string str2 = inicls.IniControl.getIni(@"./usd.ini", "login", "aban");
-            string str3 = inicls.IniControl.getIni(@"./usd.ini", "login", "ahak");
-            string str4 = inicls.IniControl.getIni(@"./usd.ini", "login", "jiyuk");
+            string grade = inicls.IniControl.getIni(@"./usd.ini", "login", "ayear");
+            string classNo = inicls.IniControl.getIni(@"./usd.ini", "login", "aban");
+            string school = inicls.IniControl.getIni(@"./usd.ini", "login", "ahak");
+            string region = inicls.IniControl.getIni(@"./usd.ini", "login", "jiyuk");
             // "개인" is replaced by the jiyuk2 value, so the ownership key uses jiyuk2 instead.
-            if (str4 == "개인")
+            if (region == "개인")
             {
-                str4 = inicls.IniControl.getIni(@"./usd.ini", "login", "jiyuk2");
+                region = inicls.IniControl.getIni(@"./usd.ini", "login", "jiyuk2");
             }
-            this.jyuk_hak = str4 + "_" + str3;
-            this.hakyun = str;
-            // A year of "0" puts the user in the specialist room with no grade in user_info. A
-            // one-character year gives "year_class". Any other length closes the form.
-            if (str.Equals("0"))
+            this.jyuk_hak = region + "_" + school;
+            this.hakyun = grade;
+            // A grade of "0" puts the user in the specialist room with no grade in user_info. A
+            // one-character grade gives "grade_class". Any other length closes the form.
+            if (grade.Equals("0"))
             {
-                this.user_info = str4 + "_" + str3 + "レ" + str2;
+                this.user_info = region + "_" + school + "レ" + classNo;
                 this.radioButton1.Text = "전담 공유방";
                 this.isjundam = true;
             }
-            else if (str.Length == 1)
+            else if (grade.Length == 1)
             {
-                this.user_info = str4 + "_" + str3 + "レ" + str + "_" + str2;
+                this.user_info = region + "_" + school + "レ" + grade + "_" + classNo;
                 this.radioButton1.Text = this.hakyun + "학년 공유방";
             }
             else
@@ -356,37 +354,37 @@ namespace dravalio.schoolmaster.scm_design
         private void load_nae_dv()
         {
             this.dataGridView1.Rows.Clear();
-            foreach (string str in this.web_nae)
+            foreach (string name in this.web_nae)
             {
-                string[] strArray = str.Split(new char[] { 'レ' });
+                string[] parts = name.Split(new char[] { 'レ' });
                 // The school room lists every 'h' entry. The grade room lists 'y' entries filtered
                 // below.
                 if (this.radioButton2.Checked)
                 {
-                    if (str[0].ToString() == "h")
+                    if (name[0].ToString() == "h")
                     {
                         // Column3 keeps the full remote name for download and delete. Column4
                         // rebuilds "part1レpart2", which matches the uploader's user_info and is
                         // compared when deleting.
-                        this.dataGridView1.Rows.Add(new object[] { this.fix_title(strArray[0]), this.get_user_name(strArray[2]), str, strArray[1] + "レ" + strArray[2] });
+                        this.dataGridView1.Rows.Add(new object[] { this.fix_title(parts[0]), this.get_user_name(parts[2]), name, parts[1] + "レ" + parts[2] });
                     }
                 }
-                else if ((this.radioButton1.Checked && (str[0].ToString() == "y")) && (strArray.Length >= 3))
+                else if ((this.radioButton1.Checked && (name[0].ToString() == "y")) && (parts.Length >= 3))
                 {
-                    string[] strArray2 = strArray[2].Split(new char[] { '_' });
+                    string[] gradeClass = parts[2].Split(new char[] { '_' });
                     // In the specialist room, only uploads whose last part has no '_' are listed,
-                    // which is the form load_ini builds when the year is "0". Otherwise the grade
+                    // which is the form load_ini builds when the grade is "0". Otherwise the grade
                     // before '_' must equal hakyun.
                     if (this.isjundam)
                     {
-                        if (strArray2.Length == 1)
+                        if (gradeClass.Length == 1)
                         {
-                            this.dataGridView1.Rows.Add(new object[] { this.fix_title(strArray[0]), this.get_user_name(strArray[2]), str, strArray[1] + "レ" + strArray[2] });
+                            this.dataGridView1.Rows.Add(new object[] { this.fix_title(parts[0]), this.get_user_name(parts[2]), name, parts[1] + "レ" + parts[2] });
                         }
                     }
-                    else if ((strArray2.Length == 2) && (strArray2[0] == this.hakyun))
+                    else if ((gradeClass.Length == 2) && (gradeClass[0] == this.hakyun))
                     {
-                        this.dataGridView1.Rows.Add(new object[] { this.fix_title(strArray[0]), this.get_user_name(strArray[2]), str, strArray[1] + "レ" + strArray[2] });
+                        this.dataGridView1.Rows.Add(new object[] { this.fix_title(parts[0]), this.get_user_name(parts[2]), name, parts[1] + "レ" + parts[2] });
                     }
                 }
             }
@@ -433,14 +431,14 @@ namespace dravalio.schoolmaster.scm_design
             this.load_nae_dv();
         }
 
-        private void pre_view_nae(string webfile)
+        private void pre_view_nae(string localFile)
         {
             DateTime now = DateTime.Now;
-            string str2 = "bind/pre" + now.Month.ToString() + "_" + now.Day.ToString() + "_" + now.Hour.ToString() + "_" + now.Minute.ToString() + "_" + now.Second.ToString() + "_" + now.Millisecond.ToString();
+            string previewFile = "bind/pre" + now.Month.ToString() + "_" + now.Day.ToString() + "_" + now.Hour.ToString() + "_" + now.Minute.ToString() + "_" + now.Second.ToString() + "_" + now.Millisecond.ToString();
             // Preview works on its own copy, so the downloaded file in bind/ is left untouched.
-            File.Copy(webfile, str2, true);
+            File.Copy(localFile, previewFile, true);
             preview_Form form = new preview_Form();
-            form.Ee_nn = str2;
+            form.Ee_nn = previewFile;
             form.ShowDialog();
             form.Dispose();
         }
@@ -465,11 +463,11 @@ namespace dravalio.schoolmaster.scm_design
 
         private void set_radio_color_all()
         {
-            this.set_raidio_button_color(this.radioButton1);
-            this.set_raidio_button_color(this.radioButton2);
+            this.set_radio_button_color(this.radioButton1);
+            this.set_radio_button_color(this.radioButton2);
         }
 
-        private void set_raidio_button_color(RadioButton ra)
+        private void set_radio_button_color(RadioButton ra)
         {
             if (ra.Checked)
             {
