@@ -299,8 +299,7 @@ namespace dravalio.schoolmaster.scm_design
             ff.Add(this.bg_image);
             foreach (string p in this.dimage_arr)
                 ff.Add(p);
-            string hh = DESIGN_ZIP_PASSWORD;
-            bool bok = new kju_zip().zip_files(ff, tem_file, hh);
+            bool bok = new kju_zip().zip_files(ff, tem_file, DESIGN_ZIP_PASSWORD);
             if (bok)
                 return tem_file;
             else
@@ -429,12 +428,11 @@ namespace dravalio.schoolmaster.scm_design
             bool tok = false;
 
             string d2 = @"./design";
-            string hh = DESIGN_ZIP_PASSWORD;
             // The control is cleared before unzipping, so a failed unzip leaves an empty document
             // rather than the previous one.
             axHwpCtrl1.Clear("1");
 
-            bool bok = new kju_zip().unzip_files(fromfile, d2, hh);
+            bool bok = new kju_zip().unzip_files(fromfile, d2, DESIGN_ZIP_PASSWORD);
             if(bok)
             {
                 // Top-level files named with a leading "i" or "n" are image slots. The second
@@ -564,7 +562,7 @@ namespace dravalio.schoolmaster.scm_design
                 return;
             }
             
-            string file = "./"+"setm.ini";
+            string file = "./setm.ini";
             string pp_;
             
             // A value of "error" from the ini lookup is treated as no help page being configured.
