@@ -153,13 +153,13 @@ namespace dravalio.schoolmaster.scm_design
         /// </summary>
         void print_image()
         {
-            put_picture("ig", bg_ww != "" ? bg_ww : bg_image, get_pixcel_size((int)numericUpDown_ga.Value), get_pixcel_size((int)numericUpDown_se.Value));
+            put_picture("ig", bg_ww != "" ? bg_ww : bg_image, get_pixel_size((int)numericUpDown_ga.Value), get_pixel_size((int)numericUpDown_se.Value));
             for (int i = 0; i < 8; i++)
             {
                 string fi = "";
                 if (Path.GetFileName(dimage_arr[i])[0] != 'n')
                     fi = save_ww ? dimage_arr[i] : dimage_arr[i] + "m";
-                put_picture("i" + i, fi, get_pixcel_size(mww[i]), get_pixcel_size(mhh[i]));
+                put_picture("i" + i, fi, get_pixel_size(mww[i]), get_pixel_size(mhh[i]));
             }
         }
 
@@ -353,7 +353,7 @@ namespace dravalio.schoolmaster.scm_design
         }
         #endregion
         
-        int get_pixcel_size(int n)
+        int get_pixel_size(int n)
         {
             // One unit is 10 pixels, so 12 gives 120.
             return (n * 10);
@@ -364,32 +364,32 @@ namespace dravalio.schoolmaster.scm_design
         {
             if (!is_save()) return;
             
-            string ss = get_samplefile();
-            if (ss == "")
+            string sample_file = get_samplefile();
+            if (sample_file == "")
                 return;
 
             // The sample prefix is stripped and the next character picks the samp2 subfolder. For
             // example, design/samp/s3/x.smh gives "3" and design/samp2/s3/x.smh. An empty
             // remainder throws.
-            string sss = ss.Replace(@"design/samp/s", "")[0].ToString();
+            string samp_no = sample_file.Replace(@"design/samp/s", "")[0].ToString();
 
-            string ssss = @"design/samp2/s" + sss + @"/" + Path.GetFileNameWithoutExtension(ss) + ".smh";
+            string cached_file = @"design/samp2/s" + samp_no + @"/" + Path.GetFileNameWithoutExtension(sample_file) + ".smh";
 
             // The file is downloaded only when it is not already cached under samp2. An empty
             // download result aborts without loading anything.
-            if (!File.Exists(ssss))
+            if (!File.Exists(cached_file))
             {
-                string ss2 = "samp/s" + sss;
-                string ssss2 = down_web_file("a" + Path.GetFileName(ssss), ss2);
+                string web_folder = "samp/s" + samp_no;
+                string downloaded = down_web_file("a" + Path.GetFileName(cached_file), web_folder);
 
-                if (ssss2 == "")
+                if (downloaded == "")
                 {
                     return;
                 }
-                File.Copy(ssss2, ssss, true);
+                File.Copy(downloaded, cached_file, true);
             }
 
-            load_selectfile(ssss, "");
+            load_selectfile(cached_file, "");
         }
 
         private string get_samplefile()
@@ -531,7 +531,7 @@ namespace dravalio.schoolmaster.scm_design
             f.Dispose();
         }
         
-        #region .. 도형 삽입 ..
+        #region .. 공유방 ..
         private void button13_Click(object sender, EventArgs e)
         {
             if (!is_save()) return;
@@ -563,17 +563,16 @@ namespace dravalio.schoolmaster.scm_design
             }
             
             string file = "./setm.ini";
-            string pp_;
             
             // A value of "error" from the ini lookup is treated as no help page being configured.
-            pp_ = inicls.IniControl.getIni(file, "homep", "hangyung");
-            if (pp_ != "error")
+            string url = inicls.IniControl.getIni(file, "homep", "hangyung");
+            if (url != "error")
             {
                 // Mono on Linux opens no address by itself, so there it goes to xdg-open.
                 if (Environment.OSVersion.Platform == PlatformID.Unix)
-                    Process.Start("xdg-open", pp_);
+                    Process.Start("xdg-open", url);
                 else
-                    Process.Start(pp_);
+                    Process.Start(url);
                 return;
             }
 
@@ -647,14 +646,14 @@ namespace dravalio.schoolmaster.scm_design
                     axHwpCtrl1.MoveToField("d0");
                 }
 
-                bool st = true;
+                bool garo = true;
                 // The width is the larger of the two boxes. Ee_garo stays true unless
                 // numericUpDown_se is strictly greater, so equal values keep true.
-                int www = (int)this.numericUpDown_ga.Value;
+                int width = (int)this.numericUpDown_ga.Value;
                 if (this.numericUpDown_se.Value > this.numericUpDown_ga.Value)
                 {
-                    st = false;
-                    www = (int)this.numericUpDown_se.Value;
+                    garo = false;
+                    width = (int)this.numericUpDown_se.Value;
                 }
 
 
@@ -664,8 +663,8 @@ namespace dravalio.schoolmaster.scm_design
                 p2.Ee_num = this.print_gaesu;
                 p2.Ee_fname = get_print_fname();
                 p2.Ee_hml = hml;
-                p2.Ee_garo = st;
-                p2.Ee_width = www;
+                p2.Ee_garo = garo;
+                p2.Ee_width = width;
             
                 p2.ShowDialog();
                 p2.Dispose();
@@ -687,14 +686,14 @@ namespace dravalio.schoolmaster.scm_design
                 return "";
         }
 
-        private string get_fromfile(string urll)
+        private string get_fromfile(string fname)
         {
             // Encoding.Default is the system ANSI code page.
-            StreamReader sr2 = new StreamReader(urll, System.Text.Encoding.Default);
-            string myString2 = sr2.ReadToEnd();
-            sr2.Close();
+            StreamReader sr = new StreamReader(fname, System.Text.Encoding.Default);
+            string text = sr.ReadToEnd();
+            sr.Close();
 
-            return myString2;
+            return text;
         }
 
         string get_print_fname()
